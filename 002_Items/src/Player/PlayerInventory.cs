@@ -185,9 +185,8 @@ namespace Player
 
             ItemDetails details = items[index];
 
-            // A stack goes down by one per call and stays in its slot at zero. Count 1 becomes 0,
-            // and the next call clears the slot.
-            if (details.isStackable && details.count > 0)
+            // A stack goes down by one per call, and taking the last one clears the slot.
+            if (details.isStackable && details.count > 1)
             {
                 details.count--;
             }
@@ -360,9 +359,9 @@ namespace Player
                     OnItemSelected(emptySlot);
                 }
             }
-            else
+            else if (items.Count < maxItems)
             {
-                // With no null gap free, the list grows by one.
+                // With no null gap free, the list grows by one; a full bar takes nothing.
                 items.Add(item);
                 UpdateItem(items.Count - 1);
             }
