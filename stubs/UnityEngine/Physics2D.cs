@@ -169,7 +169,9 @@ namespace UnityEngine
                     receivers.Add(body.gameObject);
                 }
 
-                foreach (GameObject receiver in receivers.Where(r => Object.Alive(r) && r.activeInHierarchy))
+                // As with Unity's callbacks on disable, an object that has just gone inactive still
+                // hears that it stopped touching.
+                foreach (GameObject receiver in receivers.Where(r => Object.Alive(r)))
                 {
                     receiver.components.OfType<MonoBehaviour>().ToList().ForEach(s => Engine.Send(s, message, other));
                 }
