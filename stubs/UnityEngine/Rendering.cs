@@ -68,7 +68,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float stateLength = 0.5f;
-        [NonSerialized] public string state;
         public readonly List<int> triggers = new List<int>();
         [NonSerialized] private float _started;
 
@@ -76,11 +75,7 @@ namespace UnityEngine
 
         public static int StringToHash(string name) => Shader.PropertyToID(name);
 
-        public void Play(string stateName)
-        {
-            state = stateName;
-            _started = Time.time;
-        }
+        public void Play(string stateName) => _started = Time.time;
 
         public void SetTrigger(int id) => triggers.Add(id);
 
