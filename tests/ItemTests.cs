@@ -137,5 +137,7 @@ public class ItemTests
         Assert.False(slot.GetComponentsInChildren<UnityEngine.UI.Image>()[1].enabled);
         Play.Do("press space");
         Assert.Equal(3, Play.Count("Torch(Clone)"));
+        Play.Do("hold d 200");
+        Assert.Equal("2", slot.GetChildComponentByName<TextMeshProUGUI>("Count").text);
     }
 }

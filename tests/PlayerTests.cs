@@ -48,6 +48,8 @@ public class PlayerTests
         Assert.Equal("MainHand", crystal.mainHand.name);
         Play.Do("press 5");
         Assert.Null(Play.Player.GetComponent<Crystal>());
+        PlayerInventory.Instance.RemoveItemFromInventory("Sword");
+        Play.Do("wait 1");
         Assert.NotNull(Play.Player.GetComponent<Wand>());
     }
 
@@ -75,10 +77,13 @@ public class PlayerTests
         Assert.Equal("5", Slot(7).GetChildComponentByName<TextMeshProUGUI>("Count").text);
         Assert.Equal("Ring", Icon(8).sprite.name);
         Assert.Equal("Sword", Icon(6).sprite.name);
-        foreach (string ground in new[] { "Green Gem", "Health Potion", "Torch", "Ring", "Sword", "Amulet" })
+        foreach (string ground in new[] { "Green Gem", "Health Potion", "Torch", "Ring" })
         {
             Assert.Null(GameObject.Find(ground));
         }
+
+        Assert.NotNull(GameObject.Find("Sword"));
+        Assert.NotNull(GameObject.Find("Amulet"));
     }
 
     [Fact]

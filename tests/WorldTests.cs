@@ -97,6 +97,13 @@ public class WorldTests
         GameObject blue = GameObject.Find("Blue Gem(Clone)");
         Assert.Equal(new Vector3(0, -8), blue.transform.position);
         Assert.Equal(10, blue.GetComponent<Inventory.GroundItem>().dropCount);
+        for (int i = 0; i < 5; i++)
+        {
+            Object.Instantiate(GameObject.Find("Green Gem"), new Vector3(-10, -10), Quaternion.identity);
+        }
+
+        Play.Do("wait 2");
+        Assert.Equal(2, Play.Count("Blue Gem(Clone)"));
     }
 
     [Fact]

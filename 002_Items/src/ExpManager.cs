@@ -51,7 +51,9 @@ public class ExpManager : Overridable.SingletonBehaviour<ExpManager>
         var gem = Instantiate(GetPrefabByType(type + 1), position, Quaternion.identity);
         gem.GetComponent<GroundItem>().dropCount = sumDropCountGem;
         
-        // destroy old gem
+        // destroy old gem; they go inactive first, so gems that start later this frame don't count
+        // them again
+        itemInRange.ForEach(x => x.SetActive(false));
         itemInRange.DestroyAll();
 
     }

@@ -85,7 +85,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public void PlayOneShot(AudioClip clip)
+        public float volume = 1;
+
+        public void PlayOneShot(AudioClip clip) => PlayClipAtPoint(clip, transform.position, volume);
+
+        // Unity plays it from an object of its own, so it plays on after the caller is gone.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
         {
             if (clip != null)
             {

@@ -44,9 +44,9 @@ namespace Items
                     //spawn a metoer for each normal projectile cast in the PlayerStat component
                     GameObject gameObject_ = Instantiate(meteor, base.gameObject.transform.position , Quaternion.identity);
                     PlayerMovement movement_ = player.GetComponent<PlayerMovement>();
-                    // Spreads the meteors over 120 degrees. Integer division happens here: for a
-                    // count of 3, the angles are -40, 0 and 40.
-                    Vector2 direction_ = Rotate(movement_.GetVectorFromLookingDirection(), -Mathf.Floor(_projectileCount / 2) * 120 / _projectileCount + i * (120 / _projectileCount));
+                    // Spreads the meteors over 120 degrees, centred on the look direction: for a
+                    // count of 3, the angles are -40, 0 and 40, and for 2, -30 and 30.
+                    Vector2 direction_ = Rotate(movement_.GetVectorFromLookingDirection(), (i - (_projectileCount - 1) / 2f) * 120 / _projectileCount);
                     gameObject_.GetComponent<Rigidbody2D>().AddForce(direction_ * force, ForceMode2D.Impulse);
                     NormalProjectile projectilecomponent = gameObject_.GetComponent<NormalProjectile>();
                     //set the direction and speed of every meteor

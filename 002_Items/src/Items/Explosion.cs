@@ -48,7 +48,7 @@ namespace Items
 
             // spiele ein sound und erzeuge ein Explosions Effect
             if (explosionSound != null)
-                _audioSource.PlayOneShot(explosionSound);
+                AudioSource.PlayClipAtPoint(explosionSound, transform.position, _audioSource.volume);
 
             Instantiate(_explosionEffect, transform.position, Quaternion.identity);
 

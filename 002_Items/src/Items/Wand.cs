@@ -43,7 +43,7 @@ namespace Items
                     // The aim is halfway between up and the look direction, so facing right gives
                     // (0.5, 0.5). Spread is 30 degrees: for a count of 3, the angles are -10, 0
                     // and 10.
-                    Vector2 direction_ = Rotate((Vector2.up + movement_.GetVectorFromLookingDirection())/2, -Mathf.Floor(projectileCount / 2) * 30 / projectileCount + i * (30 / projectileCount));
+                    Vector2 direction_ = Rotate((Vector2.up + movement_.GetVectorFromLookingDirection())/2, (i - (projectileCount - 1) / 2f) * 30 / projectileCount);
                     // A random factor of 1 to 1.4 on top of the run bonus varies each throw's
                     // distance.
                     gameObject_.GetComponent<Rigidbody2D>().AddForce(direction_ * (force * speedBuff * Random.Range(1f, 1.4f)), ForceMode2D.Impulse);

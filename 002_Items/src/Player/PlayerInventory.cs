@@ -107,12 +107,12 @@ namespace Player
 
         private void OnEnable()
         {
-            _inputActions.Inventory.Enable();
+            _inputActions?.Inventory.Enable();
         }
 
         private void OnDisable()
         {
-            _inputActions.Inventory.Disable();
+            _inputActions?.Inventory.Disable();
         }
 
         void FillInventory()
@@ -192,7 +192,9 @@ namespace Player
             }
             else
             {
-                Destroy(_currentItemBehaviourInstance);
+                // Only the selected slot's item has its behaviour attached.
+                if (index == currentItem)
+                    Destroy(_currentItemBehaviourInstance);
                 items[index] = null;
             }
 
@@ -268,7 +270,7 @@ namespace Player
         [CanBeNull]
         public ItemDetails GetSelectedItem()
         {
-            if (currentItem != -1) return items[currentItem];
+            if (HasItemSelected()) return items[currentItem];
             return null;
         }
 
@@ -310,13 +312,12 @@ namespace Player
             }
 
             GroundItem itemDetails = collision.GetComponent<GroundItem>();
+            // The ground object is removed only when the item was taken, so a refused one stays.
             HandleItemPickup(itemDetails.itemDetails, itemDetails.dropCount,
                 () => { Destroy(collision.gameObject); });
-            // The ground object is removed whether or not the item was taken.
-            Destroy(collision.gameObject);
         }
 
-        public void HandleItemPickup(ItemDetails item, int dropCount = 1, Action onInstantUse = null)
+        public void HandleItemPickup(ItemDetails item, int dropCount = 1, Action onTaken = null)
         {
             int existingItemIndex = FindStackableItemIndex(item.name);
 
@@ -324,7 +325,7 @@ namespace Player
             if (item.isInstantUse)
             {
                 item.UseInstant(gameObject, dropCount);
-                onInstantUse?.Invoke();
+                onTaken?.Invoke();
                 return;
             }
 
@@ -338,6 +339,7 @@ namespace Player
                 // Adds to the existing stack: a count of 3 plus a drop of 2 gives 5.
                 items[existingItemIndex].count += dropCount;
                 UpdateItem(existingItemIndex);
+                onTaken?.Invoke();
                 return;
             }
 
@@ -347,11 +349,16 @@ namespace Player
                 return;
             }
 
+            // A stackable item that is not held yet starts its stack with the drop count.
+            if (item.isStackable)
+                item.count = dropCount;
+
             var emptySlot = FindEmptySlot();
             if (emptySlot != -1)
             {
                 items[emptySlot] = item;
                 UpdateItem(emptySlot);
+                onTaken?.Invoke();
                 // Reselect so the behaviour of the item that just landed in the selected slot gets
                 // attached.
                 if (currentItem == emptySlot)
@@ -364,6 +371,7 @@ namespace Player
                 // With no null gap free, the list grows by one; a full bar takes nothing.
                 items.Add(item);
                 UpdateItem(items.Count - 1);
+                onTaken?.Invoke();
             }
         }
     }
