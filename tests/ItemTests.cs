@@ -131,10 +131,10 @@ public class ItemTests
         Play.Start();
         Play.Do("press 8", "press space");
         Assert.Equal(Vector3.zero, GameObject.Find("Torch(Clone)").transform.position);
-        GameObject slot = GameObject.FindWithTag("PlayerUI").GetChildByName("Items").transform.GetChild(7).gameObject;
+        GameObject slot = Play.Slot(7);
         Assert.Equal("2", slot.GetChildComponentByName<TextMeshProUGUI>("Count").text);
         Play.Do("press space", "press space");
-        Assert.False(slot.GetComponentsInChildren<UnityEngine.UI.Image>()[1].enabled);
+        Assert.False(Play.Icon(7).enabled);
         Play.Do("press space");
         Assert.Equal(3, Play.Count("Torch(Clone)"));
         Play.Do("hold d 200");

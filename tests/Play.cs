@@ -5,6 +5,7 @@ using ObjectPool;
 using Pathfinding;
 using Player;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +36,16 @@ public static class Play
     }
 
     public static GameObject Player => PlayerInventory.Instance.gameObject;
+
+    public static GameObject Slot(int index)
+    {
+        return GameObject.FindWithTag("PlayerUI").GetChildByName("Items").transform.GetChild(index).gameObject;
+    }
+
+    public static Image Icon(int index)
+    {
+        return Slot(index).GetComponentsInChildren<Image>()[1];
+    }
 
     public static Health.Health HealthOf(string name)
     {

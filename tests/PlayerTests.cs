@@ -7,16 +7,6 @@ using Xunit;
 
 public class PlayerTests
 {
-    private static GameObject Slot(int index)
-    {
-        return GameObject.FindWithTag("PlayerUI").GetChildByName("Items").transform.GetChild(index).gameObject;
-    }
-
-    private static Image Icon(int index)
-    {
-        return Slot(index).GetComponentsInChildren<Image>()[1];
-    }
-
     [Fact]
     public void MoveKeysMoveAndTurnAndRunIsFaster()
     {
@@ -37,11 +27,11 @@ public class PlayerTests
     {
         Play.Start();
         Assert.Equal(9, GameObject.FindWithTag("PlayerUI").GetChildByName("Items").transform.childCount);
-        Assert.Equal("Club", Icon(0).sprite.name);
-        Assert.False(Icon(8).enabled);
+        Assert.Equal("Club", Play.Icon(0).sprite.name);
+        Assert.False(Play.Icon(8).enabled);
         Play.Do("press 4");
-        Assert.Equal(Color.white, Slot(3).GetComponentInChildren<Outline>().effectColor);
-        Assert.Equal(Color.black, Slot(0).GetComponentInChildren<Outline>().effectColor);
+        Assert.Equal(Color.white, Play.Slot(3).GetComponentInChildren<Outline>().effectColor);
+        Assert.Equal(Color.black, Play.Slot(0).GetComponentInChildren<Outline>().effectColor);
         var crystal = Play.Player.GetComponent<Crystal>();
         Assert.Same(crystal, PlayerInventory.Instance.GetSelectedItemBehaviourReference());
         Assert.Same(Play.Player, crystal.player);
@@ -74,9 +64,9 @@ public class PlayerTests
         Play.Do("hold d 200");
         Assert.Equal(2, PlayerStats.Instance.xp);
         Assert.Equal(90, Play.Player.GetComponent<Health.Health>().currentHealth);
-        Assert.Equal("5", Slot(7).GetChildComponentByName<TextMeshProUGUI>("Count").text);
-        Assert.Equal("Ring", Icon(8).sprite.name);
-        Assert.Equal("Sword", Icon(6).sprite.name);
+        Assert.Equal("5", Play.Slot(7).GetChildComponentByName<TextMeshProUGUI>("Count").text);
+        Assert.Equal("Ring", Play.Icon(8).sprite.name);
+        Assert.Equal("Sword", Play.Icon(6).sprite.name);
         foreach (string ground in new[] { "Green Gem", "Health Potion", "Torch", "Ring" })
         {
             Assert.Null(GameObject.Find(ground));

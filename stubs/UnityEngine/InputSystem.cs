@@ -87,11 +87,7 @@ namespace UnityEngine.InputSystem
 
             foreach (InputAction action in actions.Where(a => a.enabled && a.bindings.Contains(path)).ToList())
             {
-                Engine.Run(() =>
-                {
-                    action.Perform();
-                    return null;
-                });
+                Engine.Run(action.Perform);
             }
         }
 
