@@ -76,7 +76,7 @@ namespace Inventory
                 return;
             }
             
-            while (IsAnimationNotPlaying(animator))
+            while (IsAnimationNotFinished(animator))
             {
                 await Task.Yield();
             }
@@ -147,7 +147,7 @@ namespace Inventory
         /// True while layer 0's current state has not reached normalized time 1. Looping clips pass
         /// 1 after their first cycle.
         /// </summary>
-        protected bool IsAnimationNotPlaying(Animator animator)
+        protected bool IsAnimationNotFinished(Animator animator)
         {
             AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 

@@ -72,7 +72,7 @@ namespace Items
             
             
             // Restarts the slash clip only when its normalized time is below 1.
-            if (IsAnimationNotPlaying(slashAnimator))
+            if (IsAnimationNotFinished(slashAnimator))
             {
                 slashAnimator.Play("SwordSlash");
             }

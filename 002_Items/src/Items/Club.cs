@@ -60,7 +60,7 @@ namespace Items
             
             
             // Only starts the slash clip when the current state's normalized time is below 1.
-            if (IsAnimationNotPlaying(slashAnimator))
+            if (IsAnimationNotFinished(slashAnimator))
             {
                 slashAnimator.Play("SwordSlash");
             }
