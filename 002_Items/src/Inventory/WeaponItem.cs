@@ -101,7 +101,7 @@ namespace Inventory
                 var enemyScript = enemyCollider.GetComponent<Enemy>();
                 var health = enemyCollider.GetComponent<Health.Health>();
                 if (enemyScript != null) {
-                    enemyScript!.TakeDamage(dmg, dir * force);
+                    enemyScript.TakeDamage(dmg, dir * force);
                 }
                 // Objects with Enemy take damage through it only, so Health alone is used just for
                 // non-enemies, never both.
