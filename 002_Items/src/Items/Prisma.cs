@@ -42,13 +42,11 @@ namespace Items
 
             // Reads PlayerMovement from this object, not from player as the other weapons do.
             Player.PlayerMovement movement_ = GetComponent<Player.PlayerMovement>();
-            Vector3 normalizedvec = movement_.GetVectorFromLookingDirection();
             // The shot spawns at the weapon's position with no rotation; BezierProjectile receives
             // its direction below.
             prismaShot = Instantiate(_prismaShot, this.transform.position, Quaternion.identity);
             BezierProjectile projectilecomponent = prismaShot.GetComponent<BezierProjectile>();
             //set the direction and speed of the prisma
-            projectilecomponent.direction = normalizedvec;
             projectilecomponent.player = player;
             projectilecomponent.damage = dmg;
             projectilecomponent.force = 1;
