@@ -28,11 +28,11 @@ public class ExpManager : Overridable.SingletonBehaviour<ExpManager>
             return;
 
         // The gem itself is included if it is on expLayer, so it counts toward collapseCount.
-        var isCollider = Physics2D.OverlapCircleAll(obj.transform.position, checkRadius, expLayer);
-        if (isCollider.Length == 0) return;
+        var colliders = Physics2D.OverlapCircleAll(obj.transform.position, checkRadius, expLayer);
+        if (colliders.Length == 0) return;
 
         // Find all gems of the same type in range
-        var itemInRange = isCollider.Select(x => x.GetComponent<ExpItem>())
+        var itemInRange = colliders.Select(x => x.GetComponent<ExpItem>())
             .Where(x => x != null && x.type == type)
             .Select(item => item.gameObject)
             .ToList();

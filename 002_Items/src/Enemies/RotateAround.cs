@@ -13,8 +13,8 @@ namespace Enemies
         {
             // The angle comes from Time.time, not accumulated. Speed 3 turns 30 degrees per second
             // about axis, in the negative direction.
-            Vector3 offSet = Quaternion.AngleAxis(Time.time * speed * -10, axis) * (offset);
-            transform.position = target.transform.position + offSet;
+            Vector3 rotatedOffset = Quaternion.AngleAxis(Time.time * speed * -10, axis) * offset;
+            transform.position = target.transform.position + rotatedOffset;
         }
     }
 }

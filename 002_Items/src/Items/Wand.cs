@@ -32,11 +32,11 @@ namespace Items
         {
             if(coolDown < timer)
             {
-                GameObject axacast = LoadPrefabs.Instance.GetGameObjectByKey("AxeThrow"); //load the axe prefab
+                GameObject axeThrow = LoadPrefabs.Instance.GetGameObjectByKey("AxeThrow"); //load the axe prefab
                 for (int i = 0; i < projectileCount; i++)
                 {
                     //spawn an axe for each normal projectile cast in the PlayerStat component
-                    GameObject gameObject_ = Instantiate(axacast, base.gameObject.transform.position , Quaternion.identity);
+                    GameObject gameObject_ = Instantiate(axeThrow, base.gameObject.transform.position , Quaternion.identity);
                     PlayerMovement movement_ = player.GetComponent<PlayerMovement>();
                     // Running raises the throw impulse by 40%.
                     var speedBuff = movement_.IsRunning() ? 1.4f : 1; //if player is running, then apply a 40% speed bonus to usage
